@@ -18,14 +18,13 @@ public static class Program
 			foreach (GameObject o in SceneManager.objekte)
 			{
 				Text text = o.GetComponent<Text>();
-				CircleCollider2D kreis = o.GetComponent<CircleCollider2D>();
 				if (text != null)
 				{
 					Console.WriteLine(text.text);
 				}
 				else if (o.GetComponent<Rigidbody2D>() != null)
 				{
-					Console.WriteLine($"{o.tag} at ({o.transform.position.x:0.00}, {o.transform.position.y:0.00}), width {kreis.bounds.size.x:0.###}");
+					Console.WriteLine($"{o.tag} at ({o.transform.position.x:0.00}, {o.transform.position.y:0.00}), width {o.GetComponent<CircleCollider2D>().bounds.size.x:0.###}");
 				}
 			}
 			Console.WriteLine($"full screen: {Screen.fullScreen}, cursor shown: {Cursor.visible}");
