@@ -35,6 +35,7 @@ public class BallKollider : MonoBehaviour
 			Vector2 rot1 = new Vector2(normal.y, -normal.x);
 			Vector3 rot = new Vector3(normal.y, -normal.x, 0);
 			Rigidbody2D ball2_r = ball2.GetComponent<Rigidbody2D>();
+			SpielStand.singleton.rb_bälle.Add(ball2_r);
 			SpielStand.singleton.explode.Play();
 			SpielStand.IncrementBallZahl();
 			ball1.transform.position = ball1.transform.position + rot * halbdurchmesser / 2f;

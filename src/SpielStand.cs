@@ -13,7 +13,7 @@ public class SpielStand : MonoBehaviour
 	public List<GameObject> bälle;
 	public GameObject spielerBall, stock_fokus, stock_echt;
 	public SpriteRenderer sr_stock_echter;
-	private List<Rigidbody2D> rb_bälle;
+	public List<Rigidbody2D> rb_bälle;
 	private Rigidbody2D rb_spielerBall;
 
 	/// <summary>
@@ -46,9 +46,9 @@ public class SpielStand : MonoBehaviour
 			else
 				sitelen += " ale";
 		}
-		while (n >= 100)
+		while (n >= 20)
 		{
-			n -= 100;
+			n -= 20;
 			if (sitelen == "ala")
 				sitelen = "mute";
 			else
@@ -91,6 +91,8 @@ public class SpielStand : MonoBehaviour
 		for (int i = 0; i < rb_bälle.Count; i++)
 		{
 			Rigidbody2D e = rb_bälle[i];
+			if (!e)
+				continue;
 			// maxv is compared with the squared speed, so the cutoff speed is about 1.22.
 			if (e.velocity.sqrMagnitude >= maxv)
 			{

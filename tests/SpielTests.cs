@@ -96,6 +96,8 @@ public class SpielTests
 		Assert.All(hälften, h => Assert.Equal(0.35f, h.GetComponent<CircleCollider2D>().bounds.size.x));
 		Assert.True(Math.Abs(hälften[0].transform.position.y - hälften[1].transform.position.y) > 1);
 		Assert.Contains("sound: explode", log.ToString());
+		Spielen("");
+		Assert.All(hälften, h => Assert.Equal(0, h.GetComponent<Rigidbody2D>().velocity.magnitude));
 		Program.Laden(1);
 		Setzen(ss.bälle[0], 1.5f, 0, 0.088f);
 		Spielen("Vertical=-1", "Fire1");
@@ -131,8 +133,10 @@ public class SpielTests
 		Assert.Equal(Tasche.startpos, ss.spielerBall.transform.position);
 		Assert.Contains("sound: drop", log.ToString());
 		Setzen(ball, 1.5f, 1, 0.5f);
-		Spielen("");
+		ball.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 3);
+		Spielen("", "Fire1");
 		Assert.DoesNotContain(ball, SceneManager.objekte);
+		Assert.Equal("shots: 1", ss.label.text);
 	}
 
 	[Fact]

@@ -58,6 +58,7 @@ namespace UnityEngine
 	public class Object
 	{
 		public static void Destroy(GameObject objekt) => SceneManager.objekte.Remove(objekt);
+		public static implicit operator bool(Object o) => o is GameObject g ? SceneManager.objekte.Contains(g) : o is Component k && k.gameObject;
 
 		public static GameObject Instantiate(GameObject original)
 		{
