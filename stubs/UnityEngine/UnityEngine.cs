@@ -265,8 +265,7 @@ namespace UnityEngine
 		static void Berühren(CircleCollider2D a, CircleCollider2D b)
 		{
 			Vector2 pa = a.transform.position, d = (Vector2)b.transform.position - pa;
-			if (!SceneManager.objekte.Contains(a.gameObject) || !SceneManager.objekte.Contains(b.gameObject)
-				|| d.magnitude >= (a.bounds.size.x + b.bounds.size.x) / 2f)
+			if (!a || !b || d.magnitude >= (a.bounds.size.x + b.bounds.size.x) / 2f)
 			{
 				return;
 			}
