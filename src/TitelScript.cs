@@ -12,18 +12,18 @@ public class TitelScript : MonoBehaviour
 
 	private void stelldar()
     {
-		string tei = "";
+		string anzeige = "";
         switch(ausgewählt)
         {
 			case 0:
-				tei = "[open]\npini";
+				anzeige = "[open]\npini";
 				break;
 			case 1:
-				tei = "open\n[pini]";
+				anzeige = "open\n[pini]";
 				break;
 		}
 
-		text.text = tei;
+		text.text = anzeige;
     }
 
 	private void Start()
